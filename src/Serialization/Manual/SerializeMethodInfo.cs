@@ -1,0 +1,73 @@
+using System.Linq;
+using System.Reflection;
+using System.Monads;
+
+namespace  Serialization.Manual {
+	public class SerializeMethodInfo : SerializeMemberInfo
+	{
+		public string methodName;
+		public string[] parametersInfo;
+		public SerializeType parentType;
+		
+		protected SerializeMethodInfo (){}
+		
+		public static implicit operator  SerializeMethodInfo (MethodInfo a)
+		{
+			return Serialize.CreateMethodInfo (a);
+		}
+
+		
+		public static explicit operator  MethodInfo (SerializeMethodInfo a)
+		{
+			return a.value;
+		}
+		
+		public new MethodInfo value
+		{
+			get{
+				return (MethodInfo)base.value;
+			}
+			
+			set{
+				base.value = value;
+			}
+		}
+
+		protected override object Getter()
+		{
+			return parentType.With (v => v.value).With(v =>{
+				return v.GetMethods(BindingFlags.Instance|BindingFlags.Static|BindingFlags.Public).Where(x => x.Name == methodName).Where(x => {
+					var pi = x.GetParameters();
+					return pi.Length == parametersInfo.Length && !pi.Where((t, i) => GetParameterInfo(t) != parametersInfo[i]).Any();
+				}).FirstOrDefault();
+			});
+		}
+		
+		protected override void Setter(object value)
+		{
+			parentType.suicide();
+			var m = value as MethodInfo;
+			if(m != null) {
+				parentType = Serialize.CreateType(m.DeclaringType);
+				parametersInfo = m.GetParameters().Select(x=>GetParameterInfo(x)).ToArray();
+				methodName = m.Name;
+			}
+			else{
+				parentType = null;
+				parametersInfo = null;
+				methodName = null;
+			}
+		}
+		
+		private static string GetParameterInfo(ParameterInfo parameterInfo)
+		{
+			return parameterInfo.ToString ();
+		}
+		
+		protected override void OnDestroy()
+		{
+			base.OnDestroy ();
+			parentType.suicide ();
+		}
+	}
+}
