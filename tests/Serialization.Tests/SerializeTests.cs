@@ -25,8 +25,8 @@ namespace Serialization.Tests
             return new object[] { lambda, serializer, arg };
         }
 
-        static Expression<Func<int, Holder>> memberInit = x => new Holder { Field = x, Items = { x }, Inner = { Value = x } };
-        static Expression<Func<int, List<int>>> listInit = x => new List<int> { x, 2 };
+        internal static Expression<Func<int, Holder>> memberInit = x => new Holder { Field = x, Items = { x }, Inner = { Value = x } };
+        internal static Expression<Func<int, List<int>>> listInit = x => new List<int> { x, 2 };
 
         // One lambda for each node family, with the serializer that the dispatch table must pick for its body.
         public static IEnumerable<object[]> Families()

@@ -66,7 +66,7 @@ namespace Serialization.Expressions {
 		
 		protected override void Setter(NewArrayExpression value)
 		{
-			type = (SerializeType)value.Type;
+			type = (SerializeType)value.Type.GetElementType();
 			expressions = value.Expressions.Select(x=>Serialize.CreateExpression(x)).ToArray();
 		}
 		

@@ -6,7 +6,6 @@ using System.Runtime.Serialization.Formatters.Binary;
 namespace Serialization.Manual {
 	public abstract class SerializeBase : ScriptableObject {
 		
-		[NonSerialized]
 		public bool isNull = true;
 
 		[NonSerialized]
