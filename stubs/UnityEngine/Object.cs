@@ -16,13 +16,14 @@ namespace UnityEngine
             obj.GetType().GetMethod("OnDestroy", BindingFlags.Instance | BindingFlags.NonPublic)?.Invoke(obj, null);
         }
 
-        // The engine's copy: a new object of the same type holding only the stored (public, serialized) fields.
+        // The engine's copy: a new object of the same type holding only the stored fields
+        // (public, not [NonSerialized], and not of type object, which the engine does not store).
         public static T Instantiate<T>(T original) where T : Object
         {
             var type = original.GetType();
             var copy = (T)Activator.CreateInstance(type, true);
             foreach (var field in type.GetFields(BindingFlags.Instance | BindingFlags.Public))
-                if ((field.Attributes & FieldAttributes.NotSerialized) == 0)
+                if ((field.Attributes & FieldAttributes.NotSerialized) == 0 && field.FieldType != typeof(object))
                     field.SetValue(copy, field.GetValue(original));
             return copy;
         }

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Linq.Expressions;
 using Serialization.Expressions;
 using Xunit;
@@ -57,6 +58,8 @@ namespace Serialization.Tests
             Assert.Equal(max, UnityObject.Instantiate(Serialize.Create(max)).value);
             var maxDouble = typeof(Math).GetMethod("Max", new[] { typeof(double), typeof(double) });
             Assert.Equal(maxDouble, UnityObject.Instantiate(Serialize.Create(maxDouble)).value);
+            var count = ((MethodCallExpression)((Expression<Func<int[], int>>)(a => a.Count())).Body).Method;
+            Assert.Equal(count, UnityObject.Instantiate(Serialize.Create(count)).value);
 
             foreach (var ctor in new[] { typeof(Exception).GetConstructor(new[] { typeof(string) }), typeof(Exception).GetConstructor(new[] { typeof(string), typeof(Exception) }) })
                 Assert.Equal(ctor, UnityObject.Instantiate(Serialize.CreateConstructorInfo(ctor)).value);

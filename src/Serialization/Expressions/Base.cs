@@ -38,6 +38,7 @@ namespace Serialization.Expressions {
 		
 		protected override void Setter(object value)
 		{
+			this.DestroySerializers ();
 			this.Setter((T)value);
 		}
 		protected abstract void Setter(T value);

@@ -21,7 +21,7 @@ namespace Serialization.Manual
 
 		protected override object Getter()
 		{
-			return parentType.value.GetField (fieldname);
+			return parentType.value.GetField (fieldname, BindingFlags.Instance|BindingFlags.Static|BindingFlags.Public|BindingFlags.NonPublic);
 		}
 		
 		protected override void Setter(object value)

@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using System.Reflection;
 using System.Monads;
@@ -8,6 +9,7 @@ namespace  Serialization.Manual {
 		public string methodName;
 		public string[] parametersInfo;
 		public SerializeType parentType;
+		public SerializeType[] genericArguments;
 		
 		protected SerializeMethodInfo (){}
 		
@@ -36,24 +38,27 @@ namespace  Serialization.Manual {
 		protected override object Getter()
 		{
 			return parentType.With (v => v.value).With(v =>{
-				return v.GetMethods(BindingFlags.Instance|BindingFlags.Static|BindingFlags.Public).Where(x => x.Name == methodName).Where(x => {
+				return v.GetMethods(BindingFlags.Instance|BindingFlags.Static|BindingFlags.Public|BindingFlags.NonPublic).Where(x => x.Name == methodName).Where(x => {
 					var pi = x.GetParameters();
 					return pi.Length == parametersInfo.Length && !pi.Where((t, i) => GetParameterInfo(t) != parametersInfo[i]).Any();
 				}).FirstOrDefault();
-			});
+			}).With(x => genericArguments.Length > 0 ? x.MakeGenericMethod(genericArguments.Select(t => t.value).ToArray()) : x);
 		}
 		
 		protected override void Setter(object value)
 		{
 			parentType.suicide();
+			genericArguments.Do(x => x.suicide());
 			var m = value as MethodInfo;
 			if(m != null) {
 				parentType = Serialize.CreateType(m.DeclaringType);
-				parametersInfo = m.GetParameters().Select(x=>GetParameterInfo(x)).ToArray();
+				genericArguments = (m.IsConstructedGenericMethod ? m.GetGenericArguments() : Type.EmptyTypes).Select(x => Serialize.CreateType(x)).ToArray();
+				parametersInfo = (m.IsConstructedGenericMethod ? m.GetGenericMethodDefinition() : m).GetParameters().Select(x=>GetParameterInfo(x)).ToArray();
 				methodName = m.Name;
 			}
 			else{
 				parentType = null;
+				genericArguments = null;
 				parametersInfo = null;
 				methodName = null;
 			}
@@ -68,6 +73,7 @@ namespace  Serialization.Manual {
 		{
 			base.OnDestroy ();
 			parentType.suicide ();
+			genericArguments.Do(x => x.suicide());
 		}
 	}
 }

@@ -10,7 +10,7 @@ namespace Serialization.Manual {
 	public class SerializeValue : SerializeBase {
 		public bool storageSimple;
 		public string storage1;
-		public object storage2;
+		public UnityEngine.Object storage2;
 
 		protected SerializeValue () {
 		}
