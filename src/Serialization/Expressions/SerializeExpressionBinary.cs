@@ -26,8 +26,7 @@ namespace Serialization.Expressions
 
         protected override object Getter()
         {
-            var expressionType = (ExpressionType)operation.value;
-            return Expression.MakeBinary(expressionType, left.value, right.value);
+            return Expression.MakeBinary((ExpressionType)operation.value, left.value, right.value);
         }
         protected override void Setter(object value)
         {

@@ -20,7 +20,7 @@ namespace Serialization.Expressions
 		
 		protected override void Setter(LambdaExpression value)
 		{
-			lambda = (SerializeExpression)value.Body;
+			lambda = value.Body;
 			parameters = value.Parameters.Select(x=>Serialize.CreateExpression(x)).Cast<SerializeExpressionParameter>().ToArray();
 		}
 		

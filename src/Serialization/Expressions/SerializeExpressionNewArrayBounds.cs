@@ -18,7 +18,7 @@ namespace Serialization.Expressions {
 		
 		protected override void Setter(NewArrayExpression value)
 		{
-			type = (SerializeType)value.Type.GetElementType();
+			type = value.Type.GetElementType();
 			expressions = value.Expressions.Select(x=>Serialize.CreateExpression(x)).ToArray();
 		}
 		

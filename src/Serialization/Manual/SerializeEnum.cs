@@ -26,7 +26,7 @@ namespace Serialization.Manual
 
         protected override object Getter()
         {
-            return Enum.Parse(type.value, Enum.GetNames(type.value)[index]) as Enum;
+            return Enum.Parse(type.value, Enum.GetNames(type.value)[index]);
         }
         protected override void Setter(object value)
         {
